@@ -17,7 +17,7 @@ public class BackKeyControl : SingletonMonoBehaviour<BackKeyControl> {
 	}
 	
 	void Update(){
-		if (Input.GetKeyDown (KeyCode.Escape)) {
+		if (UnityEngine.Input.GetKeyDown (KeyCode.Escape)) {
 			InvokePop();
 		}
 	}

@@ -125,29 +125,11 @@ public class GUIAR_Main : MonoBehaviour
 
     public void HideGameObj(GameObject obj)
     {
-        // Skip objects that are missing or inactive. Otherwise every child renderer, including
-        // inactive ones, is switched.
-        if (obj == null || !obj.activeInHierarchy)
-        {
-            return;
-        }
-        var rends = obj.GetComponentsInChildren<Renderer>(true);
-        for (var i = 0; i < rends.Length; i++)
-        {
-            rends[i].enabled = false;
-        }
+        SharedFunc.HideGameObj(obj);
     }
 
     public void ShowGameObj(GameObject obj)
     {
-        if (obj == null || !obj.activeInHierarchy)
-        {
-            return;
-        }
-        var rends = obj.GetComponentsInChildren<Renderer>(true);
-        for (var i = 0; i < rends.Length; i++)
-        {
-            rends[i].enabled = true;
-        }
+        SharedFunc.ShowGameObj(obj);
     }
 }

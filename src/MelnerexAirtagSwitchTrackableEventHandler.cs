@@ -416,9 +416,6 @@ public class MelnerexAirtagSwitchTrackableEventHandler : MonoBehaviour, ITrackab
         DebugGUI.msg = mTrackableBehaviour.TrackableName;
         isShowGUI = true;
         canVanish = true;
-        // Restores the remembered view first. The loops then enable every renderer and collider
-        // under this object, inactive ones included.
-        SetShowType(currentType);
         // Enable rendering:
         Renderer[] rendererComponents = GetComponentsInChildren<Renderer>(true);
         Collider[] colliderComponents = GetComponentsInChildren<Collider>(true);
@@ -432,6 +429,9 @@ public class MelnerexAirtagSwitchTrackableEventHandler : MonoBehaviour, ITrackab
         {
             component.enabled = true;
         }
+        // The loops enable every renderer and collider under this object, inactive ones included;
+        // the remembered view is restored after them, so it is what shows.
+        SetShowType(currentType);
         Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " found");
 		// Z rotation is the direction's base angle plus 45: EAST gives 135, NORTH 225, WEST -45,
 		// SOUTH 45. It is reapplied on every detection.

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MyDebug {
+
+	public static void LogV(Object context, string text) {
+		Debug.Log(context.GetType().Name + ": " + text);
+	}
+}
