@@ -61,6 +61,7 @@ public class AndroidJavaObject : IDisposable {
     }
     public void Call(string methodName, params object[] args) { Other<object>(methodName, args); }
     public void Dispose() { }
+    public override string ToString() { return className; }
 
     protected T Other<T>(string member, object[] args) {
         Console.WriteLine("android: " + className + "." + member + (args == null ? "" : "(" + string.Join(", ", args.Select(Show)) + ")"));
