@@ -11,7 +11,7 @@ public class TrackableBehaviour : MonoBehaviour {
     public enum Status { UNKNOWN, UNDEFINED, NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
 
     [SerializeField]
-    string mTrackableName;
+    string mTrackableName = "";
     Status status = Status.NOT_FOUND;
     readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
 

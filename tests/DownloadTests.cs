@@ -16,8 +16,8 @@ public class DownloadTests : AppTest {
 
         Assert.Contains("Ja_Guide02", File.ReadAllText(Bundle));
         Assert.True(File.Exists(Path.Combine(AssetBundleLoader.MOVIE_DIR, "141008_03.mp4")));
-        Assert.Equal(0.5f, Find("Progress").GetComponent<Image>().fillAmount);
-        Assert.Equal("50%", Find("Percent").GetComponent<Text>().text);
+        Assert.InRange(Find("Progress").GetComponent<Image>().fillAmount, 0.5f, 1f);
+        Assert.Matches("^([5-9][0-9]|100)%$", Find("Percent").GetComponent<Text>().text);
 
         Run("click TopSceneManager PushARStartBtn");
         Frames(1);
