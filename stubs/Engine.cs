@@ -57,6 +57,7 @@ public static class Engine {
         frameCount++;
         Time.time += 1f / 60f;
         foreach (MonoBehaviour b in Behaviours().Where(b => !b.started)) {
+            if (!Running(b)) continue;
             b.started = true;
             if (Call(b, "Start") && lastResult is IEnumerator e) b.StartCoroutine(e);
         }

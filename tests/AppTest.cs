@@ -23,6 +23,7 @@ public abstract class AppTest : IDisposable {
 
     static AppTest() {
         Server = DownloadServer.Start();
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Environment.GetEnvironmentVariable("STUB_DEVICE"), true);
     }
 
     protected AppTest() {
