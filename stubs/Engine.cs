@@ -59,7 +59,7 @@ public static class Engine {
         foreach (MonoBehaviour b in Behaviours().Where(b => !b.started)) {
             if (!Running(b)) continue;
             b.started = true;
-            if (Call(b, "Start") && lastResult is IEnumerator e) b.StartCoroutine(e);
+            if (Call(b, "Start", null, out object result) && result is IEnumerator e) b.StartCoroutine(e);
         }
         foreach (MonoBehaviour b in Behaviours()) if (b.started && Running(b)) Call(b, "Update");
         Resume(false);
@@ -90,9 +90,11 @@ public static class Engine {
         }
     }
 
-    static object lastResult;
+    internal static bool Call(MonoBehaviour target, string method, object arg = null) { return Call(target, method, arg, out _); }
+
     // Calls a message by name at any access level, base classes included; false when there is none.
-    internal static bool Call(MonoBehaviour target, string method, object arg = null) {
+    static bool Call(MonoBehaviour target, string method, object arg, out object result) {
+        result = null;
         MethodInfo m = null;
         for (Type t = target.GetType(); m == null && t != null; t = t.BaseType)
             m = t.GetMethods(Members | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == method);
@@ -100,7 +102,7 @@ public static class Engine {
         ParameterInfo[] ps = m.GetParameters();
         object[] args = ps.Length == 0 ? null : new[] { arg is string s && ps[0].ParameterType != typeof(string) ? Convert.ChangeType(s, ps[0].ParameterType) : arg };
         try {
-            lastResult = m.Invoke(target, args);
+            result = m.Invoke(target, args);
         } catch (TargetInvocationException e) {
             Debug.LogError(e.InnerException);
         }

@@ -29,7 +29,7 @@ public class Object {
 
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
         Object copy = Instantiate(original);
-        Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
+        Transform t = GameObjectOf(copy).transform;
         t.position = position;
         t.localRotation = rotation;
         return copy;
@@ -38,7 +38,7 @@ public class Object {
     // Clones the GameObject tree and its components' fields; references inside the tree point at the clones.
     public static Object Instantiate(Object original) {
         if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-        GameObject source = original as GameObject ?? ((Component)original).gameObject;
+        GameObject source = GameObjectOf(original);
         var map = new Dictionary<Object, Object>();
         bool loading = Engine.loading;
         Engine.loading = true;
@@ -97,6 +97,8 @@ public class Object {
         return value;
     }
 
+    static GameObject GameObjectOf(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
+
     public static Object FindObjectOfType(Type type) {
         return Engine.Components().FirstOrDefault(type.IsInstanceOfType);
     }
@@ -104,7 +106,7 @@ public class Object {
     public static T[] FindObjectsOfType<T>() where T : Object { return Engine.Components().OfType<T>().ToArray(); }
 
     public static void DontDestroyOnLoad(Object target) {
-        Transform t = target is GameObject g ? g.transform : ((Component)target).transform;
+        Transform t = GameObjectOf(target).transform;
         while (t.parent != null) t = t.parent;
         t.gameObject.keep = true;
     }
