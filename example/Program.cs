@@ -49,18 +49,20 @@ public static class Program {
     static void Click(string name, string method, string arg) {
         GameObject go = Engine.Objects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         if (go == null) Console.WriteLine("no active object " + name);
-        else if (go.GetComponent<Selectable>() != null && !go.GetComponent<Selectable>().interactable) Console.WriteLine(name + " is locked");
+        else if (Locked(go)) Console.WriteLine(name + " is locked");
         else go.SendMessage(method, arg);
     }
+
+    // A UI button that the web view has made not interactable.
+    static bool Locked(GameObject go) { return go.GetComponent<Selectable>() is Selectable s && !s.interactable; }
 
     static void Show(Transform t, string indent) {
         GameObject go = t.gameObject;
         string line = indent + go.name + (go.activeSelf ? "" : " (inactive)") + (go.layer != 0 ? " layer " + go.layer : "");
-        Renderer renderer = go.GetComponent<Renderer>();
-        if (renderer != null) line += ", renderer " + (renderer.enabled ? "on" : "off");
-        if (go.GetComponent<Image>() != null) line += ", fill " + go.GetComponent<Image>().fillAmount;
-        if (go.GetComponent<Text>() != null) line += ", text \"" + go.GetComponent<Text>().text.Replace("\n", " ") + "\"";
-        if (go.GetComponent<Selectable>() != null && !go.GetComponent<Selectable>().interactable) line += ", locked";
+        if (go.GetComponent<Renderer>() is Renderer renderer) line += ", renderer " + (renderer.enabled ? "on" : "off");
+        if (go.GetComponent<Image>() is Image image) line += ", fill " + image.fillAmount;
+        if (go.GetComponent<Text>() is Text text) line += ", text \"" + text.text.Replace("\n", " ") + "\"";
+        if (Locked(go)) line += ", locked";
         Console.WriteLine(line);
         for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), indent + "  ");
     }
