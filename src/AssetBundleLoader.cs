@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class AssetBundleLoader : MonoBehaviour {
 
-	const string ASSET_BASE_URL = "http://downloads.example/AndroidProject/Unity/Melnerex/";
+	const string ASSET_BASE_URL = "https://downloads.example/AndroidProject/Unity/Melnerex/";
 	const string FILE_NAME = "MelnerexAsset.unity3d";
 
 	static string FILE_PATH = Application.persistentDataPath + "/" + FILE_NAME;

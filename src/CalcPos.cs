@@ -35,7 +35,7 @@ public class CalcPos : MonoBehaviour
     {
         float dis = 0;
 
-        // Same 0.00001-degree shortcut as GeoCalc, keeping the Sin(p) divisor away from zero.
+        // Same 0.00001-degree shortcut as GeoCalc, keeping the Sin(p / 2) divisor away from zero.
         if ((Mathf.Abs(lat1 - lat2) < 0.00001f) && (Mathf.Abs(lng1 - lng2) < 0.00001f))
             dis = 0.0f;
         else
@@ -53,7 +53,7 @@ public class CalcPos : MonoBehaviour
             float w2 = Mathf.Atan(GRS80_B / GRS80_A * Mathf.Tan(lat2));
             float p = Mathf.Acos(Mathf.Sin(w) * Mathf.Sin(w2) + Mathf.Cos(w) * Mathf.Cos(w2) * Mathf.Cos(lng1 - lng2));
 
-            float w3 = e2 / 8 * ((Mathf.Sin(p) - p) * Mathf.Pow(Mathf.Sin(w) + Mathf.Sin(w2), 2) / Mathf.Pow(Mathf.Cos(p / 2), 2) - (Mathf.Sin(p) - p) * Mathf.Pow(Mathf.Sin(w) - Mathf.Sin(w2), 2) / Mathf.Pow(Mathf.Sin(p), 2));
+            float w3 = e2 / 8 * ((Mathf.Sin(p) - p) * Mathf.Pow(Mathf.Sin(w) + Mathf.Sin(w2), 2) / Mathf.Pow(Mathf.Cos(p / 2), 2) - (Mathf.Sin(p) + p) * Mathf.Pow(Mathf.Sin(w) - Mathf.Sin(w2), 2) / Mathf.Pow(Mathf.Sin(p / 2), 2));
 
             dis = GRS80_A * (p + w3);
 

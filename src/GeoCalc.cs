@@ -21,7 +21,7 @@ public class GeoCalc
         double dis = 0;
 
         // Points within 0.00001 degrees on both axes return exactly 0, unrounded. At identical
-        // points p would be 0 and the Sin(p) divisor below would be zero.
+        // points p would be 0 and the Sin(p / 2) divisor below would be zero.
         if (Math.Abs(lat1 - lat2) < 0.00001f && Math.Abs(lng1 - lng2) < 0.00001f)
         {
             dis = 0.0;
@@ -44,7 +44,7 @@ public class GeoCalc
             double w2 = Math.Atan(GRS80_B / GRS80_A * Math.Tan(lat2));
             double p = Math.Acos(Math.Sin(w) * Math.Sin(w2) + Math.Cos(w) * Math.Cos(w2) * Math.Cos(lng1 - lng2));
 
-            double w3 = e2 / 8 * ((Math.Sin(p) - p) * Math.Pow(Math.Sin(w) + Math.Sin(w2), 2) / Math.Pow(Math.Cos(p / 2), 2) - (Math.Sin(p) - p) * Math.Pow(Math.Sin(w) - Math.Sin(w2), 2) / Math.Pow(Math.Sin(p), 2));
+            double w3 = e2 / 8 * ((Math.Sin(p) - p) * Math.Pow(Math.Sin(w) + Math.Sin(w2), 2) / Math.Pow(Math.Cos(p / 2), 2) - (Math.Sin(p) + p) * Math.Pow(Math.Sin(w) - Math.Sin(w2), 2) / Math.Pow(Math.Sin(p / 2), 2));
 
             dis = GRS80_A * (p + w3);
 

@@ -1,10 +1,12 @@
-// Stand-in for the Unity engine's WWW and AssetBundle. http goes through HttpClient (so the proxy
-// setting reaches it), file:// is read from disk. The engine's bundle format is not rebuilt: a bundle's
-// bytes are the names of the GameObjects it holds, one a line.
+// Stand-in for the Unity engine's WWW and AssetBundle. http and https go through HttpClient (so the
+// proxy setting reaches it, and the download server stand-in's certificate is trusted), file:// is
+// read from disk. The engine's bundle format is not rebuilt: a bundle's bytes are the names of the
+// GameObjects it holds, one a line.
 using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Net.Security;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -34,7 +36,10 @@ public class WWW {
 
     async Task Fetch(string url) {
         try {
-            using var client = new HttpClient();
+            using var client = new HttpClient(new HttpClientHandler {
+                ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) =>
+                    errors == SslPolicyErrors.None || certificate.Thumbprint == DownloadServer.Certificate.Thumbprint
+            });
             using HttpResponseMessage response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead);
             if (!response.IsSuccessStatusCode) throw new HttpRequestException((int)response.StatusCode + " " + response.ReasonPhrase);
             long size = response.Content.Headers.ContentLength ?? 0;
