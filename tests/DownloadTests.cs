@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J1: the first launch download, as the top scene's AssetBundleLoader runs it.
+// The first launch download, as the top scene's AssetBundleLoader runs it.
 public class DownloadTests : AppTest {
     static string Bundle { get { return Path.Combine(Application.persistentDataPath, "MelnerexAsset.unity3d"); } }
 

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J8 to J13: the AR screen's buttons and the marker handlers, as the AR scene joins them.
+// The AR screen's buttons and the marker handlers, as the AR scene joins them.
 public class MarkerTests : AppTest {
     public MarkerTests() {
         Language("ja_JP.UTF-8");

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J5, J6, J14: the collections screen, playing and collecting movies, the movie button on a marker.
+// The collections screen, playing and collecting movies, the movie button on a marker.
 public class MovieTests : AppTest {
     [Fact]
     public void CollectionsShowsAndPlaysOnlyCollectedMoviesAndClosesAfterItsAnimation() {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J2, J3, J4, J7: the back key, the top screen's buttons, the Android side's message and the web pages.
+// The back key, the top screen's buttons, the Android side's message and the web pages.
 public class TopScreenTests : AppTest {
     public TopScreenTests() {
         Installed();
