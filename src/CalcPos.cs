@@ -47,20 +47,20 @@ public class CalcPos : MonoBehaviour
             float GRS80_A = 6378140.0f;
             float GRS80_B = 6356755.0f;
 
-            float e2 = (GRS80_A - GRS80_B) / GRS80_A;
+            float flattening = (GRS80_A - GRS80_B) / GRS80_A;
 
             float w = Mathf.Atan(GRS80_B / GRS80_A * Mathf.Tan(lat1));
             float w2 = Mathf.Atan(GRS80_B / GRS80_A * Mathf.Tan(lat2));
             float p = Mathf.Acos(Mathf.Sin(w) * Mathf.Sin(w2) + Mathf.Cos(w) * Mathf.Cos(w2) * Mathf.Cos(lng1 - lng2));
 
-            float w3 = e2 / 8 * ((Mathf.Sin(p) - p) * Mathf.Pow(Mathf.Sin(w) + Mathf.Sin(w2), 2) / Mathf.Pow(Mathf.Cos(p / 2), 2) - (Mathf.Sin(p) + p) * Mathf.Pow(Mathf.Sin(w) - Mathf.Sin(w2), 2) / Mathf.Pow(Mathf.Sin(p / 2), 2));
+            float w3 = flattening / 8 * ((Mathf.Sin(p) - p) * Mathf.Pow(Mathf.Sin(w) + Mathf.Sin(w2), 2) / Mathf.Pow(Mathf.Cos(p / 2), 2) - (Mathf.Sin(p) + p) * Mathf.Pow(Mathf.Sin(w) - Mathf.Sin(w2), 2) / Mathf.Pow(Mathf.Sin(p / 2), 2));
 
             dis = GRS80_A * (p + w3);
 
             // Precision 4 gives a factor of 10000. Mathf.Pow takes a float, so a fractional
             // precision is accepted too.
-            float int_dis = Mathf.Pow(10, precision);
-            dis = Mathf.Round(int_dis * dis / 1) / int_dis;
+            float scale = Mathf.Pow(10, precision);
+            dis = Mathf.Round(scale * dis / 1) / scale;
         }
 
         return dis;

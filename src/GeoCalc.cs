@@ -37,20 +37,20 @@ public class GeoCalc
             double GRS80_B = 6356755.0;
 
             // Holds (A - B) / A, about 0.00335.
-            double e2 = ((GRS80_A - GRS80_B) / GRS80_A);
+            double flattening = ((GRS80_A - GRS80_B) / GRS80_A);
 
             // Reduced latitudes: atan(B/A · tan φ).
             double w = Math.Atan(GRS80_B / GRS80_A * Math.Tan(lat1));
             double w2 = Math.Atan(GRS80_B / GRS80_A * Math.Tan(lat2));
             double p = Math.Acos(Math.Sin(w) * Math.Sin(w2) + Math.Cos(w) * Math.Cos(w2) * Math.Cos(lng1 - lng2));
 
-            double w3 = e2 / 8 * ((Math.Sin(p) - p) * Math.Pow(Math.Sin(w) + Math.Sin(w2), 2) / Math.Pow(Math.Cos(p / 2), 2) - (Math.Sin(p) + p) * Math.Pow(Math.Sin(w) - Math.Sin(w2), 2) / Math.Pow(Math.Sin(p / 2), 2));
+            double w3 = flattening / 8 * ((Math.Sin(p) - p) * Math.Pow(Math.Sin(w) + Math.Sin(w2), 2) / Math.Pow(Math.Cos(p / 2), 2) - (Math.Sin(p) + p) * Math.Pow(Math.Sin(w) - Math.Sin(w2), 2) / Math.Pow(Math.Sin(p / 2), 2));
 
             dis = GRS80_A * (p + w3);
 
             // precision is a count of decimal places: with 4, 1234.567891 m becomes 1234.5679.
-            double int_dis = Math.Pow(10, precision);
-            dis = Math.Round(int_dis * dis / 1) / int_dis;
+            double scale = Math.Pow(10, precision);
+            dis = Math.Round(scale * dis / 1) / scale;
         }
 
         return dis;

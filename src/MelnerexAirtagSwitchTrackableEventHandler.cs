@@ -193,7 +193,7 @@ public class MelnerexAirtagSwitchTrackableEventHandler : MonoBehaviour, ITrackab
         // Sets Model as the remembered view along with its button images. It then hides everything
         // without overwriting that view, so the first detection shows the model.
         currentType = ShowType.Model;
-        changeCastleBtnIimg();
+        changeCastleBtnImg();
         SetShowType(ShowType.None,false);
         
         // Airtag(絵馬)はとりあえず中心で
@@ -242,12 +242,12 @@ public class MelnerexAirtagSwitchTrackableEventHandler : MonoBehaviour, ITrackab
                 {
                     SetShowType(ShowType.Model);
                     // Must run after SetShowType, since it reads currentType.
-                    changeCastleBtnIimg();
+                    changeCastleBtnImg();
                 }
                 if (GUI.Button(WalkRect, string.Empty, skin.GetStyle("ArroundView")))
                 {
                     SetShowType(ShowType.Airtag);
-                    changeCastleBtnIimg();
+                    changeCastleBtnImg();
                 }
             }
             else
@@ -255,13 +255,13 @@ public class MelnerexAirtagSwitchTrackableEventHandler : MonoBehaviour, ITrackab
                 if (GUI.Button(OverRectLand, string.Empty, skin.GetStyle("CastleTownView")))
                 {
                     SetShowType(ShowType.Model);
-                    changeCastleBtnIimg();
+                    changeCastleBtnImg();
                 }
 
                 if (GUI.Button(WalkRectLand, string.Empty, skin.GetStyle("ArroundView")))
                 {
                     SetShowType(ShowType.Airtag);
-                    changeCastleBtnIimg();
+                    changeCastleBtnImg();
                 }
             }
         }
@@ -270,7 +270,7 @@ public class MelnerexAirtagSwitchTrackableEventHandler : MonoBehaviour, ITrackab
     /// <summary>
     /// 表示状態に合わせてお城ボタンのイメージを変える．
     /// </summary>
-    void changeCastleBtnIimg()
+    void changeCastleBtnImg()
     {
         // These styles belong to the shared skin, so the swapped backgrounds show everywhere the
         // skin is used. Any view other than Model lights the around-view button.
@@ -435,20 +435,20 @@ public class MelnerexAirtagSwitchTrackableEventHandler : MonoBehaviour, ITrackab
         Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " found");
 		// Z rotation is the direction's base angle plus 45: EAST gives 135, NORTH 225, WEST -45,
 		// SOUTH 45. It is reapplied on every detection.
-		float xOffset = 45.0f;
+		float angleOffset = 45.0f;
 		switch(mDir)
 		{
 		case DIR.EAST:
-			mModelObj.transform.localRotation = Quaternion.Euler(new Vector3(0,0, 90 + xOffset));
+			mModelObj.transform.localRotation = Quaternion.Euler(new Vector3(0,0, 90 + angleOffset));
 			break;
 		case DIR.NORTH:
-			mModelObj.transform.localRotation = Quaternion.Euler(new Vector3(0,0, 180 + xOffset));
+			mModelObj.transform.localRotation = Quaternion.Euler(new Vector3(0,0, 180 + angleOffset));
 			break;
 		case DIR.WEST:
-			mModelObj.transform.localRotation = Quaternion.Euler(new Vector3(0,0, -90 + xOffset));
+			mModelObj.transform.localRotation = Quaternion.Euler(new Vector3(0,0, -90 + angleOffset));
 			break;
 		case DIR.SOUTH:
-			mModelObj.transform.localRotation = Quaternion.Euler(new Vector3(0,0,  0 + xOffset));
+			mModelObj.transform.localRotation = Quaternion.Euler(new Vector3(0,0,  0 + angleOffset));
 			break;
 		}
 

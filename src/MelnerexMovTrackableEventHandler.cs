@@ -17,7 +17,7 @@ public class MelnerexMovTrackableEventHandler : MonoBehaviour, ITrackableEventHa
 	/// Set true when this trackable's name equals targetTrackableName. Set false when a trackable
 	/// named "141008_03" is lost. Awake starts it false.
 	/// </summary>
-	private bool makerfoundflg_141008_03;
+	private bool markerFound;
 
 
 
@@ -43,7 +43,7 @@ public class MelnerexMovTrackableEventHandler : MonoBehaviour, ITrackableEventHa
 		
 		
 		//no hide flg! Has Just been started!!
-		makerfoundflg_141008_03 = false;
+		markerFound = false;
 	 
 	}
  
@@ -150,7 +150,7 @@ public class MelnerexMovTrackableEventHandler : MonoBehaviour, ITrackableEventHa
 		if (this.mTrackableBehaviour.TrackableName == this.targetTrackableName){
 
 			MyDebug.LogV(this, this.targetTrackableName + " found!!!x!");
-            this.makerfoundflg_141008_03 = true;
+            this.markerFound = true;
         }
 
 
@@ -189,7 +189,7 @@ public class MelnerexMovTrackableEventHandler : MonoBehaviour, ITrackableEventHa
             MyDebug.LogV(this, "141008_03 found!!!x!");
             
             
-            this.makerfoundflg_141008_03 = false;
+            this.markerFound = false;
 
         }
  
