@@ -60,7 +60,7 @@ public class CalcPos : MonoBehaviour
             // Precision 4 gives a factor of 10000. Mathf.Pow takes a float, so a fractional
             // precision is accepted too.
             float scale = Mathf.Pow(10, precision);
-            dis = Mathf.Round(scale * dis / 1) / scale;
+            dis = Mathf.Round(scale * dis) / scale;
         }
 
         return dis;

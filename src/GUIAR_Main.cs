@@ -65,15 +65,11 @@ public class GUIAR_Main : MonoBehaviour
 
     private string GetPath()
     {
-        string path;
-
         // AndroidJavaClass works only on an Android device. This returns the public DCIM folder.
         var env = new AndroidJavaClass("android.os.Environment");
         string dirtype = env.GetStatic<string>("DIRECTORY_DCIM");
         AndroidJavaObject file = env.CallStatic<AndroidJavaObject>("getExternalStoragePublicDirectory", dirtype);
-        path = file.Call<string>("getPath");
-
-        return path;
+        return file.Call<string>("getPath");
     }
 
     //ファイルの保存
@@ -103,12 +99,11 @@ public class GUIAR_Main : MonoBehaviour
     public void PushCollectionButton()
     {
         
-        GameObject collection = Instantiate(libraryPrefab) as GameObject;
+        Instantiate(libraryPrefab);
 
         // 戻るキーでコレクションを閉じる
         BackKeyControl.Instance.AddStack(() => {
-            var collections = FindObjectOfType<CollectionsUIScript>();
-            collections.CloseCollections();
+            FindObjectOfType<CollectionsUIScript>().CloseCollections();
         });
 
     }

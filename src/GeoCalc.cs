@@ -37,7 +37,7 @@ public class GeoCalc
             double GRS80_B = 6356755.0;
 
             // Holds (A - B) / A, about 0.00335.
-            double flattening = ((GRS80_A - GRS80_B) / GRS80_A);
+            double flattening = (GRS80_A - GRS80_B) / GRS80_A;
 
             // Reduced latitudes: atan(B/A · tan φ).
             double w = Math.Atan(GRS80_B / GRS80_A * Math.Tan(lat1));
@@ -50,7 +50,7 @@ public class GeoCalc
 
             // precision is a count of decimal places: with 4, 1234.567891 m becomes 1234.5679.
             double scale = Math.Pow(10, precision);
-            dis = Math.Round(scale * dis / 1) / scale;
+            dis = Math.Round(scale * dis) / scale;
         }
 
         return dis;

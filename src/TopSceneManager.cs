@@ -35,8 +35,8 @@ public class TopSceneManager : MonoBehaviour {
 	}
 
 	public void PushCollectionButton() {
-		GameObject collections = Instantiate (libraryPrefab) as GameObject;
-		SingletonMonoBehaviour<BackKeyControl>.Instance.AddStack(() => { CollectionsUIScript col = FindObjectOfType<CollectionsUIScript>(); col.CloseCollections(); });
+		Instantiate (libraryPrefab);
+		SingletonMonoBehaviour<BackKeyControl>.Instance.AddStack(() => { FindObjectOfType<CollectionsUIScript>().CloseCollections(); });
 	}
 
 	public void PushHowToButton() {
